@@ -67,8 +67,9 @@ public static class Session
 			case "tap": Press(Rest, 0f, null); break;
 			case "hold": Press(Rest.Substring(0, Rest.LastIndexOf(' ')), Number(Words[Words.Length - 1]), null); break;
 			case "drag":
-				string[] Ends = Words.Length == 6 ? new[] { Words[1] + " " + Words[2], Words[3] + " " + Words[4] } : new[] { Words[1], Words[2] };
-				Press(Ends[0], Number(Words[Words.Length - 1]), Ends[1]);
+				// Two points, or two names split where both are active objects.
+				int Split = Enumerable.Range(2, Words.Length - 3).First(i => Words.Length == 6 ? i == 3 : GameObject.Find(string.Join(" ", Words, 1, i - 1)) != null && GameObject.Find(string.Join(" ", Words, i, Words.Length - 1 - i)) != null);
+				Press(string.Join(" ", Words, 1, Split - 1), Number(Words[Words.Length - 1]), string.Join(" ", Words, Split, Words.Length - 1 - Split));
 				break;
 			case "tilt": Input.acceleration = new Vector3(Number(Words[1]), Number(Words[2]), Number(Words[3])); Host.Step(); break;
 			case "gyro": Input.gyro.attitude = Quaternion.Euler(Number(Words[1]), Number(Words[2]), Number(Words[3])); Host.Step(); break;
