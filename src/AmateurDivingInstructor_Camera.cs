@@ -92,7 +92,7 @@ public class AmateurDivingInstructor_Camera : AmateurDivingInstructor_Common
 		// Reset MyPlayer
 		if(MyPlayer != null)
 		{
-			MyPlayer.GetComponent<AmateurDivingInstructor_Player>().SetReset();
+			SetPlayerReset();
 		}
 		
 		// Stop Any Coroutines
