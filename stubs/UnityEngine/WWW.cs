@@ -44,7 +44,7 @@ namespace UnityEngine
 		}
 
 		// The configured base URL plus the original path and query.
-		public static string Route(string url)
+		private static string Route(string url)
 		{
 			string b = Environment.GetEnvironmentVariable(BaseUrlVariable);
 			if (string.IsNullOrEmpty(b)) b = DefaultBaseUrl;
@@ -112,7 +112,6 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public readonly TextureFormat format;
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width; this.height = height; this.format = format;
