@@ -555,6 +555,7 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 					Target.rigidbody.AddForce (MyParent.transform.forward * 50f, ForceMode.Impulse);
 					Target.rigidbody.AddForce (MyParent.transform.up * 25f, ForceMode.Impulse);
 					Target.renderer.enabled					= true;
+					Destroy (Target, 2.5f);
 				}
 			}
 		}

@@ -76,6 +76,14 @@ public class IanTheGuard_Target : IanTheGuard_Common
 			MainCamera 		= GameObject.Find (GameName + " Camera");
 		}
 	}
+	void OnCollisionEnter (Collision other)
+	{
+		if (other.collider.gameObject.name.Equals (GameName + " Bullet(Clone)"))
+		{
+			MainCamera.GetComponent <IanTheGuard_Camera> ().SetHit (gameObject.name);
+			StartCoroutine (SetHit ());
+		}
+	}
 	/// <summary>
 	/// Sets the hit.
 	/// </summary>
