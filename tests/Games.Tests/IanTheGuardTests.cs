@@ -44,8 +44,9 @@ public class IanTheGuardTests
 	public void BulletHittingTheNorthTargetCollectsItsLetter()
 	{
 		// Facing the north gate, 20 degrees round; its letter comes near as the shot flies.
-		string Printed = Play.Run("scene_iantheguard", new[] { "click PLAY" }.Concat(Turn("RightArrow", 20)).Concat(new[] { "wait 0.5", "tap Ian The Guard Player(Clone)", "wait 0.5" }).ToArray());
+		string Printed = Play.Run("scene_iantheguard", new[] { "click PLAY" }.Concat(Turn("RightArrow", 20)).Concat(new[] { "wait 0.5", "tap Ian The Guard Player(Clone)", "wait 0.2" }).ToArray());
 		Assert.Contains("Collection:  N _ _ _", Printed);
+		Assert.True(GameObject.Find("Ian The Guard Target North").transform.Find("Small explosion").GetComponent<ParticleEmitter>().emit);
 	}
 
 	[Fact]
@@ -62,7 +63,8 @@ public class IanTheGuardTests
 	{
 		Assert.Equal("scene_evretra", Play.Loads(Play.Run("scene_iantheguard", "key Escape", "wait 0.1"))[1]);
 		Assert.Equal("scene_evretra", Play.Loads(Play.Run("scene_iantheguard", "click PLAY", "click EXIT", "wait 0.1"))[1]);
-		Assert.Contains("Tap PLAY to start.", Play.Run("scene_iantheguard", "click PLAY", "click RESET", "wait 0.1", "list Ian The Guard Player(Clone)"));
+		Play.Run("scene_iantheguard", "click PLAY");
+		Assert.Contains("Tap PLAY to start.", Session.Do("click RESET"));
 		Assert.Null(GameObject.Find("Ian The Guard Player(Clone)"));
 	}
 }
