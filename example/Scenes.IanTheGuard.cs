@@ -16,7 +16,7 @@ public static partial class Scenes
 		GameObject Bullet = Make(G + " Bullet", Vector3.zero, Vector3.one * 0.3f, Player.transform, typeof(Rigidbody), typeof(Renderer), typeof(BoxCollider));
 		Bullet.rigidbody.isKinematic = true;
 		Bullet.renderer.enabled = false;
-		// The gates stand around the camera, which PLAY puts at their centre, facing 20 degrees round.
+		// During play the gates follow the camera, turned 20 degrees: north is 20 degrees to its right.
 		GameObject Gates = Make(G + " Gates", Vector3.zero);
 		Make(G + " North", new Vector3(0f, 0f, 20f), Vector3.one, Gates.transform);
 		Make(G + " South", new Vector3(0f, 0f, -20f), Vector3.one, Gates.transform);

@@ -35,7 +35,7 @@ public class NoKnowTests
 		Assert.Equal("scene_evretra", Play.Loads(Play.Run("scene_noknow", "key Escape", "wait 0.1"))[1]);
 		Assert.Equal("scene_evretra", Play.Loads(Play.Run("scene_noknow", "click PLAY", "click EXIT", "wait 0.1"))[1]);
 		Assert.NotEqual("scene_evretra", Play.Loads(Play.Run("scene_noknow", "click PLAY", "cheat", "wait 1.1", "click EXIT", "wait 0.1"))[1]);
-		Play.Run("scene_noknow", "click PLAY", "hold 295 135 0.1");
+		Play.Run("scene_noknow", "click PLAY");
 		Assert.Contains("Tap PLAY to start.", Session.Do("click RESET"));
 		Assert.Equal(25, Count("No Know Target(Clone)"));
 	}
