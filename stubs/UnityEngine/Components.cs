@@ -53,14 +53,12 @@ namespace UnityEngine
 		public Material() { }
 		public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
 		public void SetColor(string propertyName, Color value) { color = value; }
-		public Color GetColor(string propertyName) { return color; }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public Material material = new Material();
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		/// <summary>Enabled, on an active object, and inside the view of some enabled camera.</summary>
 		public bool isVisible { get { return enabled && !IsGone && gameObject.activeInHierarchy && Host.IsSeen(transform.position); } }
 		public Bounds bounds { get { Vector3 Size = transform.lossyScale; return new Bounds(transform.position, new Vector3(Mathf.Abs(Size.x), Mathf.Abs(Size.y), Mathf.Abs(Size.z))); } }
@@ -87,7 +85,6 @@ namespace UnityEngine
 		private float PixelWidth { get { return rect.width * Screen.width; } }
 		private float PixelHeight { get { return rect.height * Screen.height; } }
 		public float aspect { get { return PixelWidth / PixelHeight; } }
-		public static Camera main { get { Camera[] All = Object.FindObjectsOfType<Camera>(); return All.Length > 0 ? All[0] : null; } }
 
 		private float HalfHeight(float distance) { return orthographic ? orthographicSize : Mathf.Tan(0.5f * fieldOfView * Mathf.Deg2Rad) * distance; }
 		private Vector3 ToView(Vector3 world) { return Quaternion.Inverse(transform.rotation) * (world - transform.position); }
@@ -136,11 +133,10 @@ namespace UnityEngine
 		public RuntimeAnimatorController runtimeAnimatorController;
 		private string State = "";
 		private float Since;
-		internal bool Playback;
 		public void Play(string stateName) { State = stateName; Since = Time.time; }
 		public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
-		public void StartPlayback() { Playback = true; }
-		public void StopPlayback() { Playback = false; }
+		public void StartPlayback() { }
+		public void StopPlayback() { }
 		public bool IsInTransition(int layerIndex) { return false; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { State = State, normalizedTime = Time.time - Since }; }
 	}
@@ -150,6 +146,5 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
 	}
 }

@@ -185,7 +185,6 @@ namespace UnityEngine
 				if ((Item.Waiting is WaitForFixedUpdate) != fixedStep) continue;
 				if (Item.Waiting is WaitForSeconds && Time.time < Item.Until - 0.0001f) continue;
 				if (Item.Waiting is WWW && !((WWW)Item.Waiting).isDone) continue;
-				if (Item.Waiting is Coroutine && !((Coroutine)Item.Waiting).Done) continue;
 				Advance(Item);
 			}
 		}

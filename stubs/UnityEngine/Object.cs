@@ -82,7 +82,6 @@ namespace UnityEngine
 		public bool activeSelf { get { return Active; } }
 		public bool activeInHierarchy { get { return Active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value) { Active = value; }
-		public string tag = "Untagged";
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return Components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
@@ -111,7 +110,6 @@ namespace UnityEngine
 		{
 			GameObject Clone = new GameObject(source.name);
 			Clone.Active = source.Active;
-			Clone.tag = source.tag;
 			Transform From = source.transform, To = Clone.transform;
 			To.LocalPosition = From.LocalPosition;
 			To.LocalRotation = From.LocalRotation;
@@ -130,7 +128,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return Owner; } }
 		public Transform transform { get { return Owner.transform; } }
 		public override string name { get { return Owner.name; } set { Owner.name = value; } }
-		public string tag { get { return Owner.tag; } set { Owner.tag = value; } }
 		public T GetComponent<T>() where T : Component { return Owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return Owner.GetComponent(type); }
 		public Rigidbody rigidbody { get { return Owner.rigidbody; } }
@@ -181,12 +178,10 @@ namespace UnityEngine
 		{
 			foreach (Coroutine Item in Host.Coroutines) if (Item.Routine == routine) Item.Done = true;
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Done = true; }
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine Item in Host.Coroutines) if (Item.Owner == this) Item.Done = true;
 		}
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
@@ -285,6 +280,5 @@ namespace UnityEngine
 			rotation = Turn * rotation;
 		}
 		private static float Divide(float a, float b) { return b == 0f ? 0f : a / b; }
-		internal override Component Copy() { return new Transform(); }
 	}
 }

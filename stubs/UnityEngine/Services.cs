@@ -99,8 +99,6 @@ namespace UnityEngine
 		public Collider collider;
 		public Vector3 point;
 		public float distance;
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 	public struct ContactPoint
 	{
@@ -111,9 +109,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -149,7 +144,6 @@ namespace UnityEngine
 		public static string loadedLevelName { get; set; } = "";
 		/// <summary>The scene is cleared and the host's loader called at the end of the frame.</summary>
 		public static void LoadLevel(string name) { Host.PendingLevel = name; }
-		public static void Quit() { }
 	}
 
 	/// <summary>Kept in memory for the life of the process.</summary>
@@ -158,15 +152,12 @@ namespace UnityEngine
 		private static readonly Dictionary<string, string> Values = new Dictionary<string, string>();
 		public static string GetString(string key, string defaultValue = "") { string Value; return Values.TryGetValue(key, out Value) ? Value : defaultValue; }
 		public static void SetString(string key, string value) { Values[key] = value; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteAll() { Values.Clear(); }
-		public static void Save() { }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogError(object message) { Console.Error.WriteLine(message); }
 	}
 
 	/// <summary>No assets ship with the project, so nothing loads.</summary>
