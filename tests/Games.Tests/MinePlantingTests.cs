@@ -22,10 +22,13 @@ public class MinePlantingTests
 	public void TheCreatureFallingOffThePlatformEndsTheRound()
 	{
 		// With the cheat the creature walks straight ahead, off the platform, past a trap planted at a corner.
-		string Printed = Play.Run("scene_mineplanting", "click PLAY", "cheat", "tap 344 214", "wait 2");
+		string Printed = Play.Run("scene_mineplanting", "click PLAY", "cheat", "tap 352 220", "wait 2");
 		Assert.DoesNotContain("Tap RESET", Printed);
 		Assert.Contains("Tap RESET / EXIT to continue.", Session.Do("wait 1"));
 		Assert.NotNull(GameObject.Find("Mine Planting Plant(Clone)"));
+		// Without the cheat it walks one unit from the centre on a random facing, here towards a corner, and still falls.
+		Random.InitState(29);
+		Assert.Contains("Tap RESET / EXIT to continue.", Play.Run("scene_mineplanting", "click PLAY", "tap 360 230", "wait 10"));
 	}
 
 	[Fact]
