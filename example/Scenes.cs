@@ -22,15 +22,16 @@ public static partial class Scenes
 		const string G = "Aircraft Hockey";
 		GameObject Camera = Make(G + " Camera", Vector3.zero, typeof(Camera), typeof(AircraftHockey_Camera));
 		Make(G + " Game Message", Vector3.zero, typeof(GUIText));
-		Make(G + " Target", Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), null, typeof(Rigidbody), typeof(Renderer), typeof(SphereCollider), typeof(AircraftHockey_Target));
+		// The table (puck, mallets, goals) sits under the camera, which turns during play.
+		Make(G + " Target", Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), Camera.transform, typeof(Rigidbody), typeof(Renderer), typeof(SphereCollider), typeof(AircraftHockey_Target));
 		foreach (string Side in new[] { "Human", "Computer" })
 		{
-			GameObject Player = Make(G + " Player " + Side, Vector3.zero, typeof(Rigidbody), typeof(Renderer), typeof(CapsuleCollider));
+			GameObject Player = Make(G + " Player " + Side, Vector3.zero, Vector3.one, Camera.transform, typeof(Rigidbody), typeof(Renderer), typeof(CapsuleCollider));
 			Make("New Text", Vector3.zero, Vector3.one, Player.transform, typeof(TextMesh));
 		}
 		foreach (string Side in new[] { "Left", "Right" })
 		{
-			GameObject Goal = Make(G + " Goal " + Side, new Vector3(Side == "Left" ? -2.5f : 2.5f, 0f, 1f), new Vector3(0.5f, 8f, 1f), null, typeof(BoxCollider), typeof(AircraftHockey_Goal));
+			GameObject Goal = Make(G + " Goal " + Side, new Vector3(Side == "Left" ? -2.5f : 2.5f, 0f, 1f), new Vector3(0.5f, 8f, 1f), Camera.transform, typeof(BoxCollider), typeof(AircraftHockey_Goal));
 			Goal.collider.isTrigger = true;
 		}
 	}

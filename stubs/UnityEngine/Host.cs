@@ -216,8 +216,11 @@ namespace UnityEngine
 					if (A.IsGone || B.IsGone || !A.enabled || !B.enabled || IsRelated(A.transform, B.transform)) continue;
 					Rigidbody BodyA = A.attachedRigidbody, BodyB = B.attachedRigidbody;
 					if (BodyA == null && BodyB == null) continue;
+					// Siblings are tested in their parent's axes, so their boxes turn with the parent.
+					Quaternion Frame = A.transform.parent != null && A.transform.parent == B.transform.parent ? A.transform.parent.rotation : Quaternion.identity;
 					Bounds BoxA = A.bounds, BoxB = B.bounds;
-					Vector3 Depth = BoxA.extents + BoxB.extents - Abs(BoxA.center - BoxB.center);
+					Vector3 Between = Quaternion.Inverse(Frame) * (BoxA.center - BoxB.center);
+					Vector3 Depth = BoxA.extents + BoxB.extents - Abs(Between);
 					float Least = Mathf.Min(Depth.x, Mathf.Min(Depth.y, Depth.z));
 					bool Trigger = A.isTrigger || B.isTrigger;
 					if (Least < (Trigger ? 0f : -CONTACT_OFFSET) || (Trigger && Least == 0f)) continue;
@@ -233,8 +236,9 @@ namespace UnityEngine
 					}
 					int Axis = Depth.x == Least ? 0 : Depth.y == Least ? 1 : 2;
 					Vector3 Normal = Vector3.zero;
-					Normal[Axis] = BoxA.center[Axis] >= BoxB.center[Axis] ? 1f : -1f;
-					if (Least > 0f) Separate(BodyA, BodyB, A, B, Normal, Axis, Least);
+					Normal[Axis] = Between[Axis] >= 0f ? 1f : -1f;
+					Normal = Frame * Normal;
+					if (Least > 0f) Separate(BodyA, BodyB, A, B, Normal, Least);
 					Vector3 Point = (BoxA.center + BoxB.center) * 0.5f;
 					string Message = Entered ? "OnCollisionEnter" : "OnCollisionStay";
 					SendAll(A.gameObject, Message, new Collision { collider = B, contacts = new[] { new ContactPoint { normal = Normal, point = Point } } });
@@ -248,30 +252,26 @@ namespace UnityEngine
 				if (Body.angularVelocity.magnitude < REST_SPEED) Body.angularVelocity = Vector3.zero;
 			}
 		}
-		/// <summary>Against a static or kinematic body a body stops along the axis; two bodies share the push and swap their speeds along it.</summary>
-		private static void Separate(Rigidbody bodyA, Rigidbody bodyB, Collider a, Collider b, Vector3 normal, int axis, float depth)
+		/// <summary>Against a static or kinematic body a body stops along the normal; two bodies share the push and swap their speeds along it.</summary>
+		private static void Separate(Rigidbody bodyA, Rigidbody bodyB, Collider a, Collider b, Vector3 normal, float depth)
 		{
 			bool MovesA = bodyA != null && !bodyA.isKinematic, MovesB = bodyB != null && !bodyB.isKinematic;
 			if (MovesA && MovesB)
 			{
 				a.transform.position += normal * (depth * 0.5f);
 				b.transform.position -= normal * (depth * 0.5f);
-				Vector3 SpeedA = bodyA.velocity, SpeedB = bodyB.velocity;
-				float Swap = SpeedA[axis];
-				SpeedA[axis] = SpeedB[axis];
-				SpeedB[axis] = Swap;
-				bodyA.velocity = SpeedA;
-				bodyB.velocity = SpeedB;
+				float SpeedA = Vector3.Dot(bodyA.velocity, normal), SpeedB = Vector3.Dot(bodyB.velocity, normal);
+				bodyA.velocity += normal * (SpeedB - SpeedA);
+				bodyB.velocity += normal * (SpeedA - SpeedB);
 			}
-			else if (MovesA) Stop(bodyA, a, normal, axis, depth);
-			else if (MovesB) Stop(bodyB, b, -normal, axis, depth);
+			else if (MovesA) Stop(bodyA, a, normal, depth);
+			else if (MovesB) Stop(bodyB, b, -normal, depth);
 		}
-		private static void Stop(Rigidbody body, Collider part, Vector3 normal, int axis, float depth)
+		private static void Stop(Rigidbody body, Collider part, Vector3 normal, float depth)
 		{
 			part.transform.position += normal * depth;
-			Vector3 Speed = body.velocity;
-			if (Speed[axis] * normal[axis] < 0f) Speed[axis] = 0f;
-			body.velocity = Speed;
+			float Speed = Vector3.Dot(body.velocity, normal);
+			if (Speed < 0f) body.velocity -= normal * Speed;
 		}
 		private static void Freeze(Rigidbody body)
 		{
