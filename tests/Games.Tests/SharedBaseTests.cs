@@ -20,15 +20,15 @@ public class SharedBaseTests
 		// Escape to the main menu empties the queue, as the program does.
 		Play.Run("scene_aircrafthockey", "key Escape");
 		List<string> Drawn = new List<string>();
-		for (int i = 0; i < 42; i++)
+		for (int i = 0; i < 45; i++)
 		{
 			string[] Loaded = Play.Loads(Play.Run("scene_aircrafthockey", "click PLAY", "cheat", "wait 0.1", "click EXIT", "wait 0.1"));
 			Drawn.Add(Loaded[1]);
 		}
 		Assert.DoesNotContain(Drawn, s => NotLanding.Contains(s));
-		// The catalogue has 41 landing games: the first 41 draws are all different.
-		Assert.Equal(41, Drawn.Take(41).Distinct().Count());
-		Assert.Contains(Drawn[41], Drawn.Take(41));
+		// The catalogue has 44 landing games: the first 44 draws are all different.
+		Assert.Equal(44, Drawn.Take(44).Distinct().Count());
+		Assert.Contains(Drawn[44], Drawn.Take(44));
 	}
 
 	[Fact]
