@@ -64,9 +64,8 @@ public class IanTheGuardSubgame_Camera : IanTheGuard_Camera {
 		// Any status other than 200, including a missing field (AsInt gives 0), leaves the
 		// headline unchanged.
 		if((string.Empty+N["responseStatus"].AsInt).Equals("200")){}else{return;}
-		// Picks one of the first MAX_ENTRIES entries; if the feed returns fewer, the chosen index
-		// may have no title.
-		UrlResult=(string)N["responseData"]["feed"]["entries"][Random.Range(0, MAX_ENTRIES)]["title"];
+		// Picks one of the first MAX_ENTRIES entries, or of all entries if the feed returns fewer.
+		UrlResult=(string)N["responseData"]["feed"]["entries"][Random.Range(0, Mathf.Min(MAX_ENTRIES, N["responseData"]["feed"]["entries"].Count))]["title"];
 		// Shows at most 50 characters, always followed by "...", even for short titles.
 		if(GameMessage!=null)GameMessage.GetComponent<GUIText>().text=string.Empty+UrlResult.Substring(0,Mathf.Min(UrlResult.Length,50))+"...";
 		StartCoroutine(SetStartSound(UrlResult));
@@ -117,6 +116,7 @@ public class IanTheGuardSubgame_Camera : IanTheGuard_Camera {
 		JSONNode N=JSON.Parse(www.text);
 		if((string.Empty+N["responseStatus"].AsInt).Equals("200")){}else{yield break;}
 		string val=(string)N["responseData"]["results"][0]["unescapedUrl"];
+		if(val==null){yield break;}
 		if(MyImage!=null)
 		{
 			// A small placeholder texture is assigned first; LoadImageIntoTexture then resizes it

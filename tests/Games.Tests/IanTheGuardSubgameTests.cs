@@ -12,7 +12,7 @@ public class IanTheGuardSubgameTests
 	private const string G = "Ian The Guard Subgame";
 
 	/// <summary>Runs the action with WWW sent to a free local port, the news server on it when asked.</summary>
-	private static void WithServer(bool up, Action play)
+	private static void WithServer(bool up, Action play, string data = null)
 	{
 		TcpListener Probe = new TcpListener(IPAddress.Loopback, 0);
 		Probe.Start();
@@ -20,7 +20,7 @@ public class IanTheGuardSubgameTests
 		Probe.Stop();
 		string Saved = Environment.GetEnvironmentVariable(WWW.BaseUrlVariable);
 		Environment.SetEnvironmentVariable(WWW.BaseUrlVariable, "http://127.0.0.1:" + Port);
-		IDisposable Server = up ? NewsServer.Start(Port, NewsServer.DefaultDataDir) : null;
+		IDisposable Server = up ? NewsServer.Start(Port, data ?? NewsServer.DefaultDataDir) : null;
 		try { play(); }
 		finally
 		{
@@ -51,6 +51,18 @@ public class IanTheGuardSubgameTests
 			Assert.Contains("Game Message: Loading...", Printed);
 			Assert.Single(Play.Loads(Printed));
 		});
+	}
+
+	[Fact]
+	public void AFeedWithFewerEntriesThanItDrawsFromStillGivesAHeadline()
+	{
+		string Data = Directory.CreateTempSubdirectory().FullName;
+		File.WriteAllText(Path.Combine(Data, "news.rss"), "<rss><channel><item><title>One headline</title></item></channel></rss>");
+		Directory.CreateDirectory(Path.Combine(Data, "images"));
+		File.Copy(Directory.GetFiles(Path.Combine(NewsServer.DefaultDataDir, "images"))[0], Path.Combine(Data, "images", "one.png"));
+		UnityEngine.Random.InitState(1);
+		WithServer(true, () => Assert.Contains("Game Message: One headline...", Play.Run("scene_iantheguardsubgame", "wait 2")), Data);
+		Directory.Delete(Data, true);
 	}
 
 	[Fact]
