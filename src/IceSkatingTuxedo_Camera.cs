@@ -238,7 +238,7 @@ public class IceSkatingTuxedo_Camera: IceSkatingTuxedo_Common {
 					}
 				}	
 			}	
-			yield return new WaitForFixedUpdate();
+			yield return null;
 		}
 		yield return null;
 	}

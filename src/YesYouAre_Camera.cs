@@ -220,7 +220,7 @@ public class YesYouAre_Camera : YesYouAre_Common
 	}
 	
 	/// <summary>
-	/// Polls input once per physics step for as long as the state stays playing, then ends on its
+	/// Polls input once per frame for as long as the state stays playing, then ends on its
 	/// own.
 	/// </summary>
 	protected virtual IEnumerator SetTouchesStart()
@@ -267,7 +267,7 @@ public class YesYouAre_Camera : YesYouAre_Common
 					}
 				}
 			}
-			yield return new WaitForFixedUpdate();
+			yield return null;
 		}
 		yield return null;
 	}
