@@ -313,7 +313,7 @@ public class MinePlanting_Camera : MinePlanting_Common
 					mc.rigidbody.isKinematic = false;
 
 					singleStep = 0.5f * Time.deltaTime;
-					offset = mc.transform.forward;
+					offset = mc.transform.position + mc.transform.forward;
 					mc.transform.position = Vector3.MoveTowards(mc.transform.position, offset, singleStep);
 				}
 

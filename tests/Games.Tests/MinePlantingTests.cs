@@ -26,9 +26,11 @@ public class MinePlantingTests
 		Assert.DoesNotContain("Tap RESET", Printed);
 		Assert.Contains("Tap RESET / EXIT to continue.", Session.Do("wait 1"));
 		Assert.NotNull(GameObject.Find("Mine Planting Plant(Clone)"));
-		// Without the cheat it walks one unit from the centre on a random facing, here towards a corner, and still falls.
+		// Without the cheat it walks ahead from the centre on a random facing, here towards a corner, and falls off a wider platform too.
 		Random.InitState(29);
-		Assert.Contains("Tap RESET / EXIT to continue.", Play.Run("scene_mineplanting", "click PLAY", "tap 360 230", "wait 10"));
+		Session.Start("scene_mineplanting");
+		GameObject.Find("Mine Planting Platform").transform.localScale = new Vector3(1.6f, 0.2f, 1.6f);
+		Assert.Contains("Tap RESET / EXIT to continue.", Session.Do("click PLAY") + Session.Do("tap 360 230") + Session.Do("wait 10"));
 	}
 
 	[Fact]
