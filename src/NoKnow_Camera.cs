@@ -346,7 +346,7 @@ public class NoKnow_Camera : NoKnow_Common {
 
         yield return new WaitForSeconds(0.25f);
         MyCameraProjectile.camera.depth = camera.depth+1f;
-        position = MyCameraProjectile.transform.forward;
+        position = MyCameraProjectile.transform.localEulerAngles;
         // Subtracting 45 from the x angle tips the projectile camera's view.
         position = new Vector3(position.x - 45, position.y, position.z);
         MyCameraProjectile.transform.localEulerAngles = position;

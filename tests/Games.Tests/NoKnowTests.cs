@@ -26,7 +26,12 @@ public class NoKnowTests
 		// Column 0, rows 0 and 1: a column run of four reds.
 		Assert.Contains("Score: 7", Session.Do("hold 295 135 0.1") + Session.Do("hold 295 187 0.1"));
 		Assert.Equal(4, Count("No Know Projectile(Clone)"));
-		Assert.Contains("Final Score: 7", Session.Do("wait 17.5"));
+		// A quarter second later the column burst tips the projectile camera 45 degrees down from the camera's facing.
+		Session.Do("wait 0.2");
+		Vector3 Shot = GameObject.Find("No Know Camera Projectile").transform.eulerAngles, View = GameObject.Find("No Know Camera Platform").transform.eulerAngles;
+		Assert.InRange(Mathf.DeltaAngle(View.x - 45f, Shot.x), -3f, 3f);
+		Assert.InRange(Mathf.DeltaAngle(View.y, Shot.y), -3f, 3f);
+		Assert.Contains("Final Score: 7", Session.Do("wait 17.3"));
 	}
 
 	[Fact]
