@@ -30,6 +30,7 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 	private GameObject TargetWest;
 	private GameObject TargetEast;
 	private GameObject MyTarget;
+	private bool FlagLevelNext;
 	
 	/// <summary>
 	/// Start this instance.
@@ -218,6 +219,7 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 		}
 		// Stops the touch loop and any pending stage load that the last game started.
 		StopAllCoroutines ();
+		FlagLevelNext			= false;
 	}
 	/// <summary>
 	/// Sets the game objects.
@@ -326,12 +328,16 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 					MyCollection["" + Key]["" + PROPERTY_FIELDVALUE].Value	= "" + CheatChar;
 				}
 			}
-			// OnGUI runs several times per frame, so once the set is complete, a new SetLevelNext
-			// coroutine is started on every call until the scene loads.
+			// OnGUI runs several times per frame, so the flag starts SetLevelNext only once when the
+			// set is complete.
 			if (IsCompleted ())
 			{
 				Status 		+= "\r\nNEWSBREAK...";
-				StartCoroutine (SetLevelNext ());
+				if (!FlagLevelNext)
+				{
+					FlagLevelNext 	= true;
+					StartCoroutine (SetLevelNext ());
+				}
 			}
 			
 			GameMessage.GetComponent <GUIText> ().text 	= "" + Status;
