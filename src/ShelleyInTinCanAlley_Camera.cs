@@ -225,8 +225,6 @@ public class ShelleyInTinCanAlley_Camera : ShelleyInTinCanAlley_Common {
       Target.renderer.material.SetColor("_Color", new Color(Random.value, Random.value, Random.value));
     }
     RowOffset = 0.5F;
-    // The offset is reset to zero, so every row starts at the same x as the bottom row.
-    RowOffset = 0F;
     //@2nd level 2
     for(int i = 0; i < 2; i++) {
       Vector3 TargetPosition = new Vector3((MyPlatform.transform.position.x + i + RowOffset) * 0.1F - MyPlatform.transform.position.x * 0.5F,
@@ -239,7 +237,6 @@ public class ShelleyInTinCanAlley_Camera : ShelleyInTinCanAlley_Common {
       Target.renderer.material.SetColor("_Color", new Color(Random.value, Random.value, Random.value));
     }
     RowOffset = 1F;
-    RowOffset = 0F;
     //@final level 1
     for(int i = 0; i < 1; i++) {
       Vector3 TargetPosition = new Vector3((MyPlatform.transform.position.x + i + RowOffset) * 0.1F - MyPlatform.transform.position.x * 0.5F,
@@ -263,8 +260,8 @@ public class ShelleyInTinCanAlley_Camera : ShelleyInTinCanAlley_Common {
       // Only spawned cans count; the template can is excluded by the "(Clone)" suffix.
       if(GameObjectIndex.name.StartsWith(string.Format("{0}(Clone)", MyTarget.gameObject.name))) {
         // Converts degrees to radians. A can counts when its x rotation exceeds 0.2 rad, about
-        // 11.5 degrees. Angles near 360 also count, because eulerAngles is never negative.
-        NextScore = 0.017453292F * GameObjectIndex.transform.localRotation.eulerAngles.x;
+        // 11.5 degrees, either way.
+        NextScore = 0.017453292F * Mathf.DeltaAngle(0F, GameObjectIndex.transform.localRotation.eulerAngles.x);
         if(Mathf.Abs(NextScore) > TargetTilt) {
           Score++;
         }
