@@ -492,11 +492,11 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 				MyParent 		= rh.collider.gameObject;
 				TouchFinger		= new Vector3( MyParent.transform.position.x + rh.point.x, MyParent.transform.position.y, MyParent.transform.position.z + 0.5f);
 				MyParent.transform.LookAt (new Vector3 (TouchFinger.x, MyParent.transform.position.y, MyParent.transform.position.z));
-				if (Mathf.Sin (MyParent.transform.rotation.eulerAngles.y * 0.017453292f) < 0.0f)
+				if (Mathf.Sin (MyParent.transform.rotation.eulerAngles.y * Mathf.Deg2Rad) < 0.0f)
 				{
 					transform.Rotate(new Vector3 (0f, -1f, 0f));
 				}
-				if (Mathf.Sin (MyParent.transform.rotation.eulerAngles.y * 0.017453292f) > 0.0f)
+				if (Mathf.Sin (MyParent.transform.rotation.eulerAngles.y * Mathf.Deg2Rad) > 0.0f)
 				{
 					transform.Rotate(new Vector3 (0f, 1f, 0f));
 				}

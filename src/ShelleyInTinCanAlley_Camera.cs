@@ -261,7 +261,7 @@ public class ShelleyInTinCanAlley_Camera : ShelleyInTinCanAlley_Common {
       if(GameObjectIndex.name.StartsWith(string.Format("{0}(Clone)", MyTarget.gameObject.name))) {
         // Converts degrees to radians. A can counts when its x rotation exceeds 0.2 rad, about
         // 11.5 degrees, either way.
-        NextScore = 0.017453292F * Mathf.DeltaAngle(0F, GameObjectIndex.transform.localRotation.eulerAngles.x);
+        NextScore = Mathf.Deg2Rad * Mathf.DeltaAngle(0F, GameObjectIndex.transform.localRotation.eulerAngles.x);
         if(Mathf.Abs(NextScore) > TargetTilt) {
           Score++;
         }
