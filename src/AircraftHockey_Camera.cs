@@ -372,12 +372,10 @@ public class AircraftHockey_Camera : EvreTra_Common
 		// Depth is cleared so the ray starts at the camera plane.
 		Vector3 touchPos = new Vector3(TouchPosition.x, TouchPosition.y, 0.0f);
 		Ray ray = camera.ScreenPointToRay(touchPos);
-		RaycastHit hit;
 		RaycastHit[] hits = Physics.RaycastAll(ray);
 		
-		foreach(RaycastHit point in hits)
+		foreach(RaycastHit hit in hits)
 		{
-			hit = point;
 			GameObject obj = hit.collider.gameObject;
 			
 			// Target tap

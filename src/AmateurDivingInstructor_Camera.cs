@@ -247,12 +247,10 @@ public class AmateurDivingInstructor_Camera : AmateurDivingInstructor_Common
 	{
 		Vector3 touchPos = new Vector3(TouchPosition.x, TouchPosition.y, 0.0f);
 		Ray ray = camera.ScreenPointToRay(touchPos);
-		RaycastHit hit;
 		RaycastHit[] hits = Physics.RaycastAll(ray);
 		
-		foreach(RaycastHit point in hits)
+		foreach(RaycastHit hit in hits)
 		{
-			hit = point;
 			GameObject obj = hit.collider.gameObject;
 			
 			// MyTarget tap

@@ -183,11 +183,10 @@ public class IanTheGuardSubgame_Camera : IanTheGuard_Camera {
 		RaycastHit[] hits=Physics.RaycastAll(ray);//https://docs.unity3d.com/ScriptReference/RaycastHit.html
 		foreach(RaycastHit hit in hits)
 		{
-			RaycastHit localHit=hit;
 			// Only hits on the glass object count; other colliders along the ray are ignored.
-			if(localHit.collider.gameObject.name.Equals(MyGlass.name))
+			if(hit.collider.gameObject.name.Equals(MyGlass.name))
 			{
-				MyVector=localHit.point;
+				MyVector=hit.point;
 				MyImage.transform.LookAt(MyVector);//Rotate image to match perspective of player
 				// Spin is taken from the world hit point, so where the glass is hit sets the spin
 				// axis and speed.

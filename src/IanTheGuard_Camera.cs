@@ -411,14 +411,12 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 		
 		Vector3 TouchFinger	
 			= new Vector3( touch.position.x, touch.position.y, 0);
-		Ray rr 	
+		Ray ray 	
 			= camera.ScreenPointToRay (TouchFinger);
-		RaycastHit rh;
-		RaycastHit[] rhs 	= Physics.RaycastAll(rr);
-		foreach ( RaycastHit item in rhs)
+		RaycastHit[] hits 	= Physics.RaycastAll(ray);
+		foreach ( RaycastHit hit in hits)
 		{
-			rh 		= item;
-			if (rh.collider.gameObject.name.Equals (GameName + " Player(Clone)"))
+			if (hit.collider.gameObject.name.Equals (GameName + " Player(Clone)"))
 			{
 				TouchPhases 	= new ArrayList();
 				TouchPhases.Add(TouchPhase.Began );
@@ -427,7 +425,7 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 				}
 			}
 			
-			if (rh.collider.gameObject.name.Equals (GameName + " Button Left"))
+			if (hit.collider.gameObject.name.Equals (GameName + " Button Left"))
 			{
 				TouchPhases 	= new ArrayList();
 				TouchPhases.Add(TouchPhase.Stationary);
@@ -436,7 +434,7 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 					transform.Rotate(new Vector3 (0f, -1f, 0f));
 				}
 			}
-			if (rh.collider.gameObject.name.Equals (GameName + " Button Right"))
+			if (hit.collider.gameObject.name.Equals (GameName + " Button Right"))
 			{
 				TouchPhases 	= new ArrayList();
 				TouchPhases.Add(TouchPhase.Stationary);
@@ -479,18 +477,16 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 		GameObject MyParent = null;
 		Vector3 TouchFinger	
 			= new Vector3( TouchPosition.x, TouchPosition.y, 0);
-		Ray rr 	
+		Ray ray 	
 			= camera.ScreenPointToRay (TouchFinger);
-		RaycastHit rh;
-		RaycastHit[] rhs 	= Physics.RaycastAll(rr);
-		foreach ( RaycastHit item in rhs)
+		RaycastHit[] hits 	= Physics.RaycastAll(ray);
+		foreach ( RaycastHit hit in hits)
 		{
-			rh 		= item;
 			
-			if (rh.collider.gameObject.name.Equals (GameName + " Player(Clone)1"))
+			if (hit.collider.gameObject.name.Equals (GameName + " Player(Clone)1"))
 			{
-				MyParent 		= rh.collider.gameObject;
-				TouchFinger		= new Vector3( MyParent.transform.position.x + rh.point.x, MyParent.transform.position.y, MyParent.transform.position.z + 0.5f);
+				MyParent 		= hit.collider.gameObject;
+				TouchFinger		= new Vector3( MyParent.transform.position.x + hit.point.x, MyParent.transform.position.y, MyParent.transform.position.z + 0.5f);
 				MyParent.transform.LookAt (new Vector3 (TouchFinger.x, MyParent.transform.position.y, MyParent.transform.position.z));
 				if (Mathf.Sin (MyParent.transform.rotation.eulerAngles.y * Mathf.Deg2Rad) < 0.0f)
 				{
@@ -502,9 +498,9 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 				}
 			}
 			
-			if (rh.collider.gameObject.name.Equals (GameName + " Navigator") && rh.collider.gameObject.transform.parent.gameObject.name.Equals (GameName + " Player(Clone)"))
+			if (hit.collider.gameObject.name.Equals (GameName + " Navigator") && hit.collider.gameObject.transform.parent.gameObject.name.Equals (GameName + " Player(Clone)"))
 			{
-				MyParent 		= rh.collider.gameObject.transform.parent.gameObject;
+				MyParent 		= hit.collider.gameObject.transform.parent.gameObject;
 				
 				float SetRotation;
 				float SpinRange	= 5f;
@@ -542,9 +538,9 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 				// The camera yaw is floored to whole degrees after the turn is added.
 				transform.eulerAngles	= new Vector3 (transform.eulerAngles.x, Mathf.FloorToInt (transform.eulerAngles.y + SetRotation) , transform.eulerAngles.z);
 			}
-			if (rh.collider.gameObject.name.Equals (GameName + " Player(Clone)"))
+			if (hit.collider.gameObject.name.Equals (GameName + " Player(Clone)"))
 			{
-				MyParent 		= rh.collider.gameObject;
+				MyParent 		= hit.collider.gameObject;
 				
 				// Only one bullet may exist at a time. A new shot waits until the bullet clone
 				// named "... Bullet(Clone)" is gone.

@@ -252,8 +252,7 @@ public class IceSkatingTuxedo_Camera: IceSkatingTuxedo_Common {
 		RaycastHit[] hits=Physics.RaycastAll(ray);//https://docs.unity3d.com/ScriptReference/RaycastHit.html
 		foreach(RaycastHit hit in hits)
 		{
-			RaycastHit localHit=hit;
-			GameObject gameobject=localHit.collider.gameObject;
+			GameObject gameobject=hit.collider.gameObject;
 			if(gameobject.name.Equals(MyTarget.name+"(Clone)"))
 			{
 				StartCoroutine(SetTargetHit(gameobject));							

@@ -378,13 +378,11 @@ public class JollyZombie_Camera : JollyZombie_Common
 	{
 		Vector3 MyPosition = new Vector3(TouchPosition.x, TouchPosition.y, 0);
 		Ray MyRay = camera.ScreenPointToRay(MyPosition);//Cast an invisible Ray from the camera
-		RaycastHit 	MyHit;//Used to check what object the Ray collided with.
 		RaycastHit[] MyHits = Physics.RaycastAll(MyRay);
 		
 		GameObject MyTemp;
-		foreach(RaycastHit MyHit1 in MyHits)
+		foreach(RaycastHit MyHit in MyHits)//MyHit is used to check what object the Ray collided with.
 		{
-			MyHit = MyHit1;
 			MyTemp = MyHit.collider.gameObject;
 			
 			if(MyTemp.Equals(MyHit.collider.gameObject))

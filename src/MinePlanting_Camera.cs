@@ -238,12 +238,10 @@ public class MinePlanting_Camera : MinePlanting_Common
 		Vector3 hitPosition = new Vector3(TouchPosition.x, TouchPosition.y, 0);
 		
 		Ray ray = camera.ScreenPointToRay(hitPosition);
-		RaycastHit Hit;
 		RaycastHit[] hits;
 		hits = Physics.RaycastAll(ray);
-		foreach (RaycastHit raycastHit in hits){
+		foreach (RaycastHit Hit in hits){
 			
-			Hit = raycastHit;
 			GameObject go = Hit.collider.gameObject;
 
 			if (go.Equals(MyPlatform)){

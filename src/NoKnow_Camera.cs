@@ -251,12 +251,10 @@ public class NoKnow_Camera : NoKnow_Common {
         
         Ray MyRay = camera.ScreenPointToRay(position);
 
-        RaycastHit MyRayhitRaycastHit;
-        RaycastHit[] MyRayhitRaycastHits= Physics.RaycastAll(MyRay);
-        foreach (RaycastHit MyRayRaycastHitLoop in MyRayhitRaycastHits) {
-            MyRayhitRaycastHit = MyRayRaycastHitLoop;
-            GameObject gameObject = MyRayhitRaycastHit.collider.gameObject;
-            if (gameObject.Equals(MyRayhitRaycastHit.collider.gameObject)) {
+        RaycastHit[] MyHits = Physics.RaycastAll(MyRay);
+        foreach (RaycastHit MyHit in MyHits) {
+            GameObject gameObject = MyHit.collider.gameObject;
+            if (gameObject.Equals(MyHit.collider.gameObject)) {
             }
         }
     }

@@ -106,10 +106,8 @@ public class ShelleyInTinCanAlleyGuess_Camera : ShelleyInTinCanAlley_Camera {
   protected override void SetTapHold(Vector3 TouchPosition) {
     Vector3 NextPosition = new Vector3(TouchPosition.x, TouchPosition.y, 0);
     Ray ray = camera.ScreenPointToRay(NextPosition);
-    RaycastHit raycasthit;
     RaycastHit[] raycasthits = Physics.RaycastAll(ray); // array of all that the ray collides into
-    foreach(RaycastHit RaycastHitIndex in raycasthits) {
-      raycasthit = RaycastHitIndex;
+    foreach(RaycastHit raycasthit in raycasthits) {
       GameObject NextGameObject = raycasthit.collider.gameObject;
       if(NextGameObject.name.StartsWith(MyTarget.gameObject.name + " ")) {
         //Spin card

@@ -180,12 +180,10 @@ public class ShelleyInTinCanAlley_Camera : ShelleyInTinCanAlley_Common {
   protected virtual void SetTapHold(Vector3 TouchPosition) {
     Vector3 NextPosition = new Vector3(TouchPosition.x, TouchPosition.y, 0);
     Ray ray = camera.ScreenPointToRay(NextPosition);
-    RaycastHit raycasthit;
     RaycastHit[] raycasthits = Physics.RaycastAll(ray); // array of all that the ray collides into
     // Set on every tap, even one that misses the glass.
     IsLaunching = true;
-    foreach(RaycastHit RaycastHitIndex in raycasthits) {
-      raycasthit = RaycastHitIndex;
+    foreach(RaycastHit raycasthit in raycasthits) {
       GameObject NextGameObject = raycasthit.collider.gameObject;
       if(NextGameObject.Equals(MyGlass)) {
         // Only one ball clone exists at a time; a new throw removes the previous one.

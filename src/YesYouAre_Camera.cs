@@ -276,14 +276,12 @@ public class YesYouAre_Camera : YesYouAre_Common
 	{
 		Vector3 newPosition = new Vector3(TouchPosition.x, TouchPosition.y, 0);
 		Ray ray = camera.ScreenPointToRay(newPosition);
-		RaycastHit hit;
 		RaycastHit[] hits = Physics.RaycastAll(ray);
 		GameObject objMyCollider;
 		GameObject objTemp;
 		Vector3 tmpVector3;
-		foreach(RaycastHit rayHit in hits)
+		foreach(RaycastHit hit in hits)
 		{
-			hit = rayHit;
 			objMyCollider = hit.collider.gameObject;
 			// Only objects named "<ingredient> <kind>" can be dragged; the holder holds at most
 			// one copy at a time.
@@ -493,13 +491,11 @@ public class YesYouAre_Camera : YesYouAre_Common
 	{
 		Vector3 newPosition = new Vector3(TouchPosition.x, TouchPosition.y, 0);
 		Ray ray = camera.ScreenPointToRay(newPosition);
-		RaycastHit hit;
 		RaycastHit[] hits = Physics.RaycastAll(ray);
 		GameObject objMyCollider;
 		GameObject objTemp;
-		foreach(RaycastHit rayHit in hits)
+		foreach(RaycastHit hit in hits)
 		{
-			hit = rayHit;
 			objMyCollider = hit.collider.gameObject;
 			// Releasing over any ingredient drops the held copy: it is unparented and handed to
 			// physics with gravity.
