@@ -272,9 +272,9 @@ public class AircraftHockey_Camera : EvreTra_Common
 		ButtonExit = new Rect(Screen.width - ButtonWidth, 0 + (10+ButtonHeight) * 1, ButtonWidth, ButtonHeight);
 		
 		// Play Button
-		System.Collections.ArrayList GameStateValues_1 = new System.Collections.ArrayList();
-		GameStateValues_1.Add(GAMESTATE_STATEREADY);
-		if(GameStateValues_1.Contains(GameState))
+		System.Collections.ArrayList GameStateValuesPlay = new System.Collections.ArrayList();
+		GameStateValuesPlay.Add(GAMESTATE_STATEREADY);
+		if(GameStateValuesPlay.Contains(GameState))
 		{
 			if(GUI.Button(ButtonExit, "PLAY"))
 			{
@@ -293,10 +293,10 @@ public class AircraftHockey_Camera : EvreTra_Common
 		}
 
 		// Reset Button
-		System.Collections.ArrayList GameStateValues_2 = new System.Collections.ArrayList();
-		GameStateValues_2.Add(GAMESTATE_STATEPLAYING);
-		GameStateValues_2.Add(GAMESTATE_STATEENDED);
-		if(GameStateValues_2.Contains(GameState))
+		System.Collections.ArrayList GameStateValuesReset = new System.Collections.ArrayList();
+		GameStateValuesReset.Add(GAMESTATE_STATEPLAYING);
+		GameStateValuesReset.Add(GAMESTATE_STATEENDED);
+		if(GameStateValuesReset.Contains(GameState))
 		{
 			if(GUI.Button(ButtonExit, "RESET"))
 			{

@@ -95,10 +95,10 @@ public class EvreTra_Common : Common_Common{
   /// </summary>
   protected void
     DestroyByPrefix(string prefix){
-    var Root = FindObjectsOfType<GameObject>();
-    foreach (var GameObject in Root) {
-      if(GameObject.name.StartsWith(prefix)){
-        Destroy (GameObject);
+    var GameObjects = FindObjectsOfType<GameObject>();
+    foreach (var MyObject in GameObjects) {
+      if(MyObject.name.StartsWith(prefix)){
+        Destroy (MyObject);
       }
     }
   }

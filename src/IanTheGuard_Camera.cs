@@ -83,7 +83,7 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 		if (PlayerClone != null)
 		{
 			Animator animator 	= PlayerClone.GetComponent <Animator> ();
-			// The clone's navigator follows the scene player's rotation, which line 79 keeps
+			// The clone's navigator follows the scene player's rotation, which the code above keeps
 			// matched to this camera's yaw.
 			PlayerClone.transform.Find (GameName + " Navigator").rotation 	= MyPlayer.transform.rotation;
 
@@ -93,7 +93,7 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 			{ GameName + " Turn Left"
 			, GameName + " Turn Right"
 			};
-			bool flag_Idle 	= false;
+			bool FlagTurning 	= false;
 			// A turn clip still playing (normalized time up to 1, or mid-transition) counts as
 			// busy; only when neither turn clip is busy does the clone cross-fade back to idle
 			// over 0.5 seconds.
@@ -105,11 +105,11 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 					{
 						continue ;
 					}
-					flag_Idle = true;
+					FlagTurning = true;
 					break ;
 				}
 			}
-			if (!flag_Idle)
+			if (!FlagTurning)
 			{
 				PlayerClone.GetComponent <Animator> ().CrossFade (GameName + " Idle", IdleTime);
 			}
@@ -124,7 +124,7 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 			Transform GateTransform;
 			string[] Keys 	= new string[] { COLLECTION_NORTH, COLLECTION_SOUTH, COLLECTION_WEST, COLLECTION_EAST };
 			
-			bool flag 	= false;
+			bool FlagKept 	= false;
 			foreach (string Key in Keys)
 			{
 				if (!GameState.Equals (GAMESTATE_STATEPLAYING))
@@ -144,29 +144,29 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 				Target.transform.Find ("New Text").GetComponent <TextMesh> ().text
 					= "" + Key.ToUpper ()[0];
 				
-				flag 	= false;
+				FlagKept 	= false;
 				if (Key.Equals (COLLECTION_NORTH) && TargetNorth == null)
 				{
 					TargetNorth 	= Target;
-					flag 		= true;
+					FlagKept 		= true;
 				}
 				if (Key.Equals (COLLECTION_SOUTH) && TargetSouth == null)
 				{
 					TargetSouth 	= Target;
-					flag 		= true;
+					FlagKept 		= true;
 				}
 				if (Key.Equals (COLLECTION_WEST) && TargetWest == null)
 				{
 					TargetWest 	= Target;
-					flag 		= true;
+					FlagKept 		= true;
 				}
 				if (Key.Equals (COLLECTION_EAST) && TargetEast == null)
 				{
 					TargetEast 	= Target;
-					flag 		= true;
+					FlagKept 		= true;
 				}
 				
-				if (!flag.Equals (true))
+				if (!FlagKept.Equals (true))
 				{
 					Destroy (Target);
 				}
@@ -450,18 +450,18 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 	/// </summary>
 	private void SetPlayerClone ()
 	{
-		Vector3 CloneVectorX 	= Vector3.zero;
+		Vector3 CloneOffset 	= Vector3.zero;
 		
 		DestroyByPrefix (GameName + " Player(Clone)");
 		
 		PlayerClone 		= Instantiate (MyPlayer, MyPlayer.transform.position, MyPlayer.transform.rotation) as GameObject;
 		// The clone is placed 3.25 units below the player and 5 units along its forward axis, then
 		// parented to the camera so it turns with the view.
-		CloneVectorX 		= new Vector3 (0f, -3.25f, 0f);
-		PlayerClone.transform.localPosition		+= CloneVectorX;
+		CloneOffset 		= new Vector3 (0f, -3.25f, 0f);
+		PlayerClone.transform.localPosition		+= CloneOffset;
 		
-		CloneVectorX 		= PlayerClone.transform.forward * 5f;
-		PlayerClone.transform.localPosition		+= CloneVectorX;
+		CloneOffset 		= PlayerClone.transform.forward * 5f;
+		PlayerClone.transform.localPosition		+= CloneOffset;
 		PlayerClone.transform.parent	= gameObject.transform;
 		
 	//MyNavigator

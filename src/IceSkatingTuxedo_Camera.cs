@@ -269,9 +269,9 @@ public class IceSkatingTuxedo_Camera: IceSkatingTuxedo_Common {
 		Vector3 MyVelocity=transform.position;
 		MyVelocity.y=Vector3.Dot(Input.gyro.gravity,Vector3.up)*FactorVelocity;
 
-		Vector3 FVector3=Vector3.zero;	
-		FVector3.x=-Input.acceleration.y;
-		FVector3.z=Input.acceleration.x;
+		Vector3 MyAcceleration=Vector3.zero;	
+		MyAcceleration.x=-Input.acceleration.y;
+		MyAcceleration.z=Input.acceleration.x;
 		transform.position=Vector3.zero;
 		Quaternion orientation=Input.gyro.attitude;
 		transform.rotation=new Quaternion(orientation.x, orientation.y, -orientation.z, -orientation.w);
@@ -368,16 +368,16 @@ public class IceSkatingTuxedo_Camera: IceSkatingTuxedo_Common {
 			//Spawn on platform with randomization
 			float PlatformLength=0;
 			float PlatformWidth=0;
-			float PlatformRadomLength=0;
-			float PlatformRadomWidth=0;
+			float PlatformRandomLength=0;
+			float PlatformRandomWidth=0;
 			PlatformLength=MyPlatform.renderer.bounds.size.x;
 			PlatformWidth=MyPlatform.renderer.bounds.size.z;
 			// A random offset across the platform length, centred and moved back by half the
 			// target's size; for example a 10-wide platform with a 1-wide target gives -5.5 to
 			// 4.5.
-			PlatformRadomLength=Random.Range(0f, PlatformLength)-(PlatformLength*0.5f)-(MyTarget.renderer.bounds.size.x*0.5f);
-			PlatformRadomWidth=Random.Range(0f, PlatformWidth)-(PlatformWidth*0.5f)-(MyTarget.renderer.bounds.size.z*0.5f);
-			MyVector=new Vector3(MyPlatform.transform.position.x+PlatformRadomLength,MyPlatform.transform.position.y+1,MyPlatform.transform.position.z+PlatformRadomWidth);
+			PlatformRandomLength=Random.Range(0f, PlatformLength)-(PlatformLength*0.5f)-(MyTarget.renderer.bounds.size.x*0.5f);
+			PlatformRandomWidth=Random.Range(0f, PlatformWidth)-(PlatformWidth*0.5f)-(MyTarget.renderer.bounds.size.z*0.5f);
+			MyVector=new Vector3(MyPlatform.transform.position.x+PlatformRandomLength,MyPlatform.transform.position.y+1,MyPlatform.transform.position.z+PlatformRandomWidth);
 			CloneFound=Instantiate(MyTarget,MyVector,Quaternion.identity) as GameObject;
 			MyVector=new Vector3(CloneFound.transform.position.x,CloneFound.transform.position.y,CloneFound.transform.position.z);
 			CloneFound.transform.position=MyVector;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 
 /// <summary>
 /// Drives a small runner minigame: the player runs toward the goal, the opponent follows slightly
@@ -62,11 +61,11 @@ public class JollyZombie_Camera : JollyZombie_Common
 		//Align Player
 		Quaternion MyRotation = new Quaternion();
 		MyRotation.eulerAngles = Vector3.zero;
-		float MoveSpeed2 = 10.0f;
+		float TurnSpeed = 10.0f;
 		// Turns the player back toward upright by at most 10 degrees a frame, undoing the -90
 		// degree tilt Player applies on hitting the obstacle.
 		MyPlayer.transform.rotation = Quaternion.RotateTowards(MyPlayer.transform.rotation, 
-				MyRotation, MoveSpeed2);
+				MyRotation, TurnSpeed);
 		MyPlayer.rigidbody.isKinematic = true;
 		MyPlayer.GetComponent<Animator>().StartPlayback();
 		

@@ -157,14 +157,14 @@ public class NoKnow_Camera : NoKnow_Common {
 
         // Buttons stack down the right edge; row n starts at n * (10 + height), e.g. on a 400-wide
         // screen height is 25 and row 1 starts at y 35.
-        Rect buttonexit = new Rect(Screen.width - width, 0 + (OFFSET_Z_TARGET + height) * 0, width, height);
-        ArrayList GameStatesOne = new ArrayList();
+        Rect buttonexit = new Rect(Screen.width - width, 0 + (10 + height) * 0, width, height);
+        ArrayList GameStates = new ArrayList();
         if (GUI.Button(buttonexit, "EXIT")) {
-            GameStatesOne = new ArrayList();
-            GameStatesOne.Add(GAMESTATE_STATEENDED);
+            GameStates = new ArrayList();
+            GameStates.Add(GAMESTATE_STATEENDED);
             // Once the round has ended, EXIT reloads this game's scene instead of going to the
             // main menu.
-            if (GameStatesOne.Contains(GameState)) {
+            if (GameStates.Contains(GameState)) {
                 SetGameLoad("" + GameName, 0f);
                 return;
             }
@@ -173,12 +173,12 @@ public class NoKnow_Camera : NoKnow_Common {
             }
         }
         
-        Rect buttonleft = new Rect(Screen.width - width, 0 + (OFFSET_Z_TARGET + height) * 1, width, height);
-        GameStatesOne = new ArrayList();
-        GameStatesOne.Add(GAMESTATE_STATEREADY);
+        Rect buttonplay = new Rect(Screen.width - width, 0 + (10 + height) * 1, width, height);
+        GameStates = new ArrayList();
+        GameStates.Add(GAMESTATE_STATEREADY);
         // PLAY and RESET share the same rectangle; the state decides which one is drawn.
-        if (GameStatesOne.Contains(GameState)) {
-            if (GUI.Button(buttonleft, "PLAY")) {
+        if (GameStates.Contains(GameState)) {
+            if (GUI.Button(buttonplay, "PLAY")) {
                 GameState = GAMESTATE_STATEPLAYING;
                 // The touch coroutine is started on this component, so StopAllCoroutines in
                 // SetReset also stops it.
@@ -187,11 +187,11 @@ public class NoKnow_Camera : NoKnow_Common {
             }
         }
 
-        GameStatesOne = new ArrayList();
-        GameStatesOne.Add(GAMESTATE_STATEPLAYING);
-        GameStatesOne.Add(GAMESTATE_STATEENDED);
-        if (GameStatesOne.Contains(GameState)) {
-            if (GUI.Button(buttonleft, "RESET")) {
+        GameStates = new ArrayList();
+        GameStates.Add(GAMESTATE_STATEPLAYING);
+        GameStates.Add(GAMESTATE_STATEENDED);
+        if (GameStates.Contains(GameState)) {
+            if (GUI.Button(buttonplay, "RESET")) {
                 SetReset();
             }
         }
@@ -206,13 +206,13 @@ public class NoKnow_Camera : NoKnow_Common {
         }
             
         if (GameState.Equals("" + GAMESTATE_STATEPLAYING)) {
-            string TempOne = "Timer: " + MyTimer + "\r\nScore: " + MyScore + "\r\n";
-            GameMessage.guiText.text = TempOne;
+            string MyMessage = "Timer: " + MyTimer + "\r\nScore: " + MyScore + "\r\n";
+            GameMessage.guiText.text = MyMessage;
         }
 
         if (GameState.Equals("" + GAMESTATE_STATEENDED)) {
-            string TempOne = "Final Score: " + MyScore + "\r\n\r\nTap RESET / EXIT to continue\r\n";
-            GameMessage.guiText.text = TempOne;
+            string MyMessage = "Final Score: " + MyScore + "\r\n\r\nTap RESET / EXIT to continue\r\n";
+            GameMessage.guiText.text = MyMessage;
         }
     }
 
@@ -275,7 +275,7 @@ public class NoKnow_Camera : NoKnow_Common {
 
     public IEnumerator SetPlayHorizontalStart(int From, int To, Color MyColor) {
         // One projectile per cell in the span, ends included: From 2 and To 5 gives 4.
-        int Total = (int)Mathf.Abs(1 * (To - From)) + 1;
+        int Total = Mathf.Abs(To - From) + 1;
         // Scaled by the frame time of the frame that starts the coroutine, so burst strength
         // depends on frame rate.
         float force = 250f * Time.deltaTime;
@@ -316,7 +316,7 @@ public class NoKnow_Camera : NoKnow_Common {
     }
 
     public IEnumerator SetPlayVerticalStart(int From, int To, Color MyColor) {
-        int Total = (int)Mathf.Abs(1 * (To - From)) + 1;
+        int Total = Mathf.Abs(To - From) + 1;
         float force = 250f * Time.deltaTime;
         Vector3 position;
 
@@ -353,22 +353,22 @@ public class NoKnow_Camera : NoKnow_Common {
     }
 
     private void SetTargets() {
-        ArrayList TargetsOne = EvreTra_Camera.GetGameObjectsByPrefix(MyTarget.name + "(Clone)");
+        ArrayList Targets = EvreTra_Camera.GetGameObjectsByPrefix(MyTarget.name + "(Clone)");
         // Always true, so only the first branch runs.
         if (!"version2".Equals("")) {
-            for (int i = 0; i < TargetsOne.Count; i++) {
-                GameObject TempOne = TargetsOne[i] as GameObject;
+            for (int i = 0; i < Targets.Count; i++) {
+                GameObject Target = Targets[i] as GameObject;
                 // Off-screen targets are destroyed, but the count below still includes them this
                 // frame.
-                if (!TempOne.renderer.isVisible) {
-                    Destroy(TempOne);
+                if (!Target.renderer.isVisible) {
+                    Destroy(Target);
                 }
             }
             // At most one target spawns per frame, up to MAX_TARGETS alive.
-            if (TargetsOne.Count >= MAX_TARGETS) {
+            if (Targets.Count >= MAX_TARGETS) {
                 return;
             }
-            if (TargetsOne.Count < MAX_TARGETS) {
+            if (Targets.Count < MAX_TARGETS) {
                 
                 GameObject clone = Instantiate(MyTarget) as GameObject;
                 Vector3 position = MyMarker.transform.position;
@@ -392,17 +392,17 @@ public class NoKnow_Camera : NoKnow_Common {
             return;
         }
 
-        for (int i = 0; i < TargetsOne.Count; i++) {
-            GameObject TempOne = TargetsOne[i] as GameObject;
-            if (!TempOne.transform.Find("Player Root").gameObject.renderer.isVisible) {
-                Destroy(TempOne);
+        for (int i = 0; i < Targets.Count; i++) {
+            GameObject Target = Targets[i] as GameObject;
+            if (!Target.transform.Find("Player Root").gameObject.renderer.isVisible) {
+                Destroy(Target);
             }
         }
 
-        if (TargetsOne.Count >= MAX_TARGETS) {
+        if (Targets.Count >= MAX_TARGETS) {
             return;
         }
-        if (TargetsOne.Count < MAX_TARGETS) {
+        if (Targets.Count < MAX_TARGETS) {
             GameObject clone = Instantiate(MyTarget) as GameObject;
             Vector3 position = MyMarker.transform.position;
             position = new Vector3(position.x, position.y-1, position.z);

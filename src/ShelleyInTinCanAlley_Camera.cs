@@ -254,12 +254,12 @@ public class ShelleyInTinCanAlley_Camera : ShelleyInTinCanAlley_Common {
     float TargetTilt = 0.2F;
 
     GameObject[] GameObjects = FindObjectsOfType<GameObject>();
-    foreach(GameObject GameObjectIndex in GameObjects) {
+    foreach(GameObject MyObject in GameObjects) {
       // Only spawned cans count; the template can is excluded by the "(Clone)" suffix.
-      if(GameObjectIndex.name.StartsWith(string.Format("{0}(Clone)", MyTarget.gameObject.name))) {
+      if(MyObject.name.StartsWith(string.Format("{0}(Clone)", MyTarget.gameObject.name))) {
         // Converts degrees to radians. A can counts when its x rotation exceeds 0.2 rad, about
         // 11.5 degrees, either way.
-        NextScore = Mathf.Deg2Rad * Mathf.DeltaAngle(0F, GameObjectIndex.transform.localRotation.eulerAngles.x);
+        NextScore = Mathf.Deg2Rad * Mathf.DeltaAngle(0F, MyObject.transform.localRotation.eulerAngles.x);
         if(Mathf.Abs(NextScore) > TargetTilt) {
           Score++;
         }
@@ -274,11 +274,11 @@ public class ShelleyInTinCanAlley_Camera : ShelleyInTinCanAlley_Common {
     int TargetCount = 0;
     int TiltCount = 0;
     GameObject[] GameObjects = FindObjectsOfType<GameObject>();
-    foreach(GameObject GameObjectIndex in GameObjects) {
-      if(GameObjectIndex.name.StartsWith(string.Format("{0}(Clone)", MyTarget.gameObject.name))) {
+    foreach(GameObject MyObject in GameObjects) {
+      if(MyObject.name.StartsWith(string.Format("{0}(Clone)", MyTarget.gameObject.name))) {
         // A can counts as down when it has moved more than 0.01 away from z = 2. With no cans
         // found, 0 >= 0 also gives a strike.
-        if(Mathf.Abs(GameObjectIndex.transform.position.z - 2) > 0.01F) {
+        if(Mathf.Abs(MyObject.transform.position.z - 2) > 0.01F) {
           TiltCount++;
         }
         TargetCount++;

@@ -150,7 +150,7 @@ public class YesYouAre_Camera : YesYouAre_Common
 	
 	private void OnGUI()
 	{
-		ArrayList HideObjectsArrayList;
+		ArrayList GameStates;
 		
 		float btnWidth = Screen.width * 0.15f;
 		float btnHeight = btnWidth * 0.25f;
@@ -158,11 +158,11 @@ public class YesYouAre_Camera : YesYouAre_Common
 		Rect rectButtonExit = new Rect(Screen.width - btnWidth, 0.0f + (10.0f + btnHeight) * 0, btnWidth, btnHeight);
 		if(GUI.Button(rectButtonExit, "EXIT"))
 		{
-			HideObjectsArrayList = new ArrayList();
-			HideObjectsArrayList.Add(GAMESTATE_STATEENDED);
+			GameStates = new ArrayList();
+			GameStates.Add(GAMESTATE_STATEENDED);
 			// EXIT after a finished round reloads this game; from ready or playing it goes to the
 			// main menu.
-			if(HideObjectsArrayList.Contains(GameState))
+			if(GameStates.Contains(GameState))
 			{
 				SetGameLoad(string.Empty + GameName, 0.0f);
 				return;
@@ -173,9 +173,9 @@ public class YesYouAre_Camera : YesYouAre_Common
 			}
 		}
 		Rect rectButtonPlay = new Rect(Screen.width - btnWidth, 0.0f + (10.0f + btnHeight) * 1, btnWidth, btnHeight);
-		HideObjectsArrayList = new ArrayList();
-		HideObjectsArrayList.Add(GAMESTATE_STATEREADY);
-		if(HideObjectsArrayList.Contains(GameState))
+		GameStates = new ArrayList();
+		GameStates.Add(GAMESTATE_STATEREADY);
+		if(GameStates.Contains(GameState))
 		{
 			// PLAY and RESET share one rect; only one is drawn at a time because their state sets
 			// don't overlap.
@@ -187,10 +187,10 @@ public class YesYouAre_Camera : YesYouAre_Common
 				Input.gyro.enabled = true;
 			}
 		}
-		HideObjectsArrayList = new ArrayList();
-		HideObjectsArrayList.Add(GAMESTATE_STATEPLAYING);
-		HideObjectsArrayList.Add(GAMESTATE_STATEENDED);
-		if(HideObjectsArrayList.Contains(GameState))
+		GameStates = new ArrayList();
+		GameStates.Add(GAMESTATE_STATEPLAYING);
+		GameStates.Add(GAMESTATE_STATEENDED);
+		if(GameStates.Contains(GameState))
 		{
 			if(GUI.Button(rectButtonPlay, "RESET"))
 			{
@@ -347,8 +347,8 @@ public class YesYouAre_Camera : YesYouAre_Common
 			COLLECTION_EAST
 		};
 		strRandomSide = COLLECTIONSARRAY[Random.Range(0, COLLECTIONSARRAY.Length)];
-		GameObject objcboothside = GameObject.Find(MyBoothSide.name + " " + FirstCharToUpper(strRandomSide));
-		Vector3 tmpVector3 = objcboothside.transform.Find(GameName + " Target Marker").position;
+		GameObject objBoothSide = GameObject.Find(MyBoothSide.name + " " + FirstCharToUpper(strRandomSide));
+		Vector3 tmpVector3 = objBoothSide.transform.Find(GameName + " Target Marker").position;
 		objTarget = Instantiate(MyTarget, tmpVector3, Quaternion.identity) as GameObject;
 		tmpVector3 = new Vector3(0f, 0f, 0f);
 		objTarget.transform.localEulerAngles = tmpVector3;
@@ -359,7 +359,7 @@ public class YesYouAre_Camera : YesYouAre_Common
 		objTarget.transform.LookAt(tmpVector3);
 		// Multiplies the prefab's scale, e.g. a scale of 0.25 becomes 1.
 		objTarget.transform.localScale *= 4.0f;
-		objTarget.transform.parent = objcboothside.transform.Find(GameName + " Target Marker");
+		objTarget.transform.parent = objBoothSide.transform.Find(GameName + " Target Marker");
 		
 		string strRandomServing = string.Empty;
 		string[] SERVINGSARRAY =
@@ -368,18 +368,18 @@ public class YesYouAre_Camera : YesYouAre_Common
 			SERVING_FOOD
 		};
 		strRandomServing = SERVINGSARRAY[Random.Range(0, SERVINGSARRAY.Length)];
-		objcboothside = Instantiate(GameObject.Find(MyServing.name + " " + FirstCharToUpper(strRandomServing))) as GameObject;
-		objcboothside.transform.parent = objTarget.transform.Find("Quad");
-		objcboothside.transform.localPosition = Vector3.zero;
+		objBoothSide = Instantiate(GameObject.Find(MyServing.name + " " + FirstCharToUpper(strRandomServing))) as GameObject;
+		objBoothSide.transform.parent = objTarget.transform.Find("Quad");
+		objBoothSide.transform.localPosition = Vector3.zero;
 		
 		tmpVector3 = this.transform.position;
-		tmpVector3 = new Vector3(tmpVector3.x, objcboothside.transform.position.y, tmpVector3.z);
-		objcboothside.transform.LookAt(tmpVector3);
-		tmpVector3 = objcboothside.transform.localEulerAngles;
+		tmpVector3 = new Vector3(tmpVector3.x, objBoothSide.transform.position.y, tmpVector3.z);
+		objBoothSide.transform.LookAt(tmpVector3);
+		tmpVector3 = objBoothSide.transform.localEulerAngles;
 		// After LookAt faces the camera, the extra 180 degrees turns the serving's front toward
 		// the camera.
 		tmpVector3 = tmpVector3 + new Vector3(0f, 180f, 0f);
-		objcboothside.transform.localEulerAngles = tmpVector3;
+		objBoothSide.transform.localEulerAngles = tmpVector3;
 	}
 	
 	private void SetBoothSides()
@@ -405,45 +405,45 @@ public class YesYouAre_Camera : YesYouAre_Common
 		foreach(string item in COLLECTIONSARRAY)
 		{
 			MyCollection[string.Empty + item] = new JSONClass();
-			GameObject objcboothside = Instantiate(MyBoothSide) as GameObject;
+			GameObject objBoothSide = Instantiate(MyBoothSide) as GameObject;
 			// Renaming drops "(Clone)", so SetTargets can find each side as "<booth side> North"
 			// and so on.
-			objcboothside.name = MyBoothSide.name + " " + FirstCharToUpper(item);
-			objcboothside.transform.parent = GameObject.Find(GameName + " Booth Floor Foundation").transform;
+			objBoothSide.name = MyBoothSide.name + " " + FirstCharToUpper(item);
+			objBoothSide.transform.parent = GameObject.Find(GameName + " Booth Floor Foundation").transform;
 			Vector3 tmpVector3 = new Vector3(1f, 5f, 0.1f);
-			objcboothside.transform.localScale = tmpVector3;
-			objcboothside.renderer.enabled = true;
-			objcboothside.GetComponent<BoxCollider>().enabled = true;
-			objcboothside.transform.Find(MyBoothSide.name + " Top").gameObject.SetActive(true);
+			objBoothSide.transform.localScale = tmpVector3;
+			objBoothSide.renderer.enabled = true;
+			objBoothSide.GetComponent<BoxCollider>().enabled = true;
+			objBoothSide.transform.Find(MyBoothSide.name + " Top").gameObject.SetActive(true);
 			// The sides sit half a unit from the foundation centre, each rotated to face outward:
 			// north 0, east 90, south 180, west -90 degrees.
 			if(item.Equals(COLLECTION_NORTH) == true)
 			{
 				tmpVector3 = new Vector3(0f, 2.5f, 0.5f);
-				objcboothside.transform.localPosition = tmpVector3;
+				objBoothSide.transform.localPosition = tmpVector3;
 				tmpVector3 = new Vector3(0f, 0f, 0f);
-				objcboothside.transform.eulerAngles = tmpVector3;
+				objBoothSide.transform.eulerAngles = tmpVector3;
 			}
 			if(item.Equals(COLLECTION_WEST) == true)
 			{
 				tmpVector3 = new Vector3(-0.5f, 2.5f, 0f);
-				objcboothside.transform.localPosition = tmpVector3;
+				objBoothSide.transform.localPosition = tmpVector3;
 				tmpVector3 = new Vector3(0f, -90f, 0f);
-				objcboothside.transform.eulerAngles = tmpVector3;
+				objBoothSide.transform.eulerAngles = tmpVector3;
 			}
 			if(item.Equals(COLLECTION_SOUTH) == true)
 			{
 				tmpVector3 = new Vector3(0f, 2.5f, -0.5f);
-				objcboothside.transform.localPosition = tmpVector3;
+				objBoothSide.transform.localPosition = tmpVector3;
 				tmpVector3 = new Vector3(0f, 180f, 0f);
-				objcboothside.transform.eulerAngles = tmpVector3;
+				objBoothSide.transform.eulerAngles = tmpVector3;
 			}
 			if(item.Equals(COLLECTION_EAST) == true)
 			{
 				tmpVector3 = new Vector3(0.5f, 2.5f, 0f);
-				objcboothside.transform.localPosition = tmpVector3;
+				objBoothSide.transform.localPosition = tmpVector3;
 				tmpVector3 = new Vector3(0f, 90f, 0f);
-				objcboothside.transform.eulerAngles = tmpVector3;
+				objBoothSide.transform.eulerAngles = tmpVector3;
 			}
 		}
 	}
