@@ -502,41 +502,41 @@ public class IanTheGuard_Camera : IanTheGuard_Common
 			{
 				MyParent 		= hit.collider.gameObject.transform.parent.gameObject;
 				
-				float SetRotation;
+				float SpinAngle;
 				float SpinRange	= 5f;
 				float SpinOffset	= SpinRange * 0.25f;
 				// The tap's offset from the screen centre is scaled by 0.05 and clamped to ±5
 				// degrees. Offsets under 1.25 degrees are ignored. For example, on a 1000 px
 				// screen a tap at x=800 gives (800-500)*0.05=15, which is clamped to 5 and turns
 				// right.
-				SetRotation 	= TouchPosition.x - Screen.width * 0.5f;
-				SetRotation 	*= 0.05f;
-				SetRotation 	= Mathf.Min (SetRotation, 1f * SpinRange);
-				SetRotation 	= Mathf.Max (SetRotation, -1f * SpinRange);
-				if (Mathf.Abs (SetRotation) < SpinOffset)
+				SpinAngle 	= TouchPosition.x - Screen.width * 0.5f;
+				SpinAngle 	*= 0.05f;
+				SpinAngle 	= Mathf.Min (SpinAngle, 1f * SpinRange);
+				SpinAngle 	= Mathf.Max (SpinAngle, -1f * SpinRange);
+				if (Mathf.Abs (SpinAngle) < SpinOffset)
 				{
 					return ;
 				}
 				
 				Animator animatorController	= MyParent.GetComponent <Animator> ();
 				float CrossFadeTransition 	= 0.5f;
-				if (SetRotation < 0f)
+				if (SpinAngle < 0f)
 				{
 					animatorController.CrossFade (GameName + " Turn Left", CrossFadeTransition);
 				}
-				if (SetRotation > 0f)
+				if (SpinAngle > 0f)
 				{
 					animatorController.CrossFade (GameName + " Turn Right", CrossFadeTransition);
 				}
-				if (SetRotation == 0f)
+				if (SpinAngle == 0f)
 				{
 					animatorController.CrossFade (GameName + " Idle", CrossFadeTransition);
 				}
 				
-				TouchFinger		= new Vector3 (0f, Mathf.FloorToInt (SetRotation), 0f);
+				TouchFinger		= new Vector3 (0f, Mathf.FloorToInt (SpinAngle), 0f);
 				MyParent.transform.localEulerAngles 		= TouchFinger;
 				// The camera yaw is floored to whole degrees after the turn is added.
-				transform.eulerAngles	= new Vector3 (transform.eulerAngles.x, Mathf.FloorToInt (transform.eulerAngles.y + SetRotation) , transform.eulerAngles.z);
+				transform.eulerAngles	= new Vector3 (transform.eulerAngles.x, Mathf.FloorToInt (transform.eulerAngles.y + SpinAngle) , transform.eulerAngles.z);
 			}
 			if (hit.collider.gameObject.name.Equals (GameName + " Player(Clone)"))
 			{
