@@ -368,18 +368,18 @@ public class YesYouAre_Camera : YesYouAre_Common
 			SERVING_FOOD
 		};
 		strRandomServing = SERVINGSARRAY[Random.Range(0, SERVINGSARRAY.Length)];
-		objBoothSide = Instantiate(GameObject.Find(MyServing.name + " " + FirstCharToUpper(strRandomServing))) as GameObject;
-		objBoothSide.transform.parent = objTarget.transform.Find("Quad");
-		objBoothSide.transform.localPosition = Vector3.zero;
+		GameObject objServing = Instantiate(GameObject.Find(MyServing.name + " " + FirstCharToUpper(strRandomServing))) as GameObject;
+		objServing.transform.parent = objTarget.transform.Find("Quad");
+		objServing.transform.localPosition = Vector3.zero;
 		
 		tmpVector3 = this.transform.position;
-		tmpVector3 = new Vector3(tmpVector3.x, objBoothSide.transform.position.y, tmpVector3.z);
-		objBoothSide.transform.LookAt(tmpVector3);
-		tmpVector3 = objBoothSide.transform.localEulerAngles;
+		tmpVector3 = new Vector3(tmpVector3.x, objServing.transform.position.y, tmpVector3.z);
+		objServing.transform.LookAt(tmpVector3);
+		tmpVector3 = objServing.transform.localEulerAngles;
 		// After LookAt faces the camera, the extra 180 degrees turns the serving's front toward
 		// the camera.
 		tmpVector3 = tmpVector3 + new Vector3(0f, 180f, 0f);
-		objBoothSide.transform.localEulerAngles = tmpVector3;
+		objServing.transform.localEulerAngles = tmpVector3;
 	}
 	
 	private void SetBoothSides()
